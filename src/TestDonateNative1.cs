@@ -53,12 +53,12 @@ public class TestDonateNative1 : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// A successful consume goes through the same purchase handler as a purchase.
+	/// A successful consume goes to the consume handler.
 	/// </summary>
 	private static void OnProductConsumed(BillingResult result) {
 		if (result.isSuccess) {
 			//Purchase Successful
-			OnProcessingPurchasedProduct (result.purchase);
+			OnProcessingConsumeProduct (result.purchase);
 		} else {
 			AndroidMessage.Create ("Product Purchase Failed", result.response.ToString () + " " + result.message);
 		}
