@@ -68,7 +68,7 @@ public static class Host {
 				break;
 			}
 		} catch (Exception e) {
-			Console.WriteLine("error: " + e.Message);
+			Console.WriteLine(e.Message);
 		}
 	}
 
