@@ -42,18 +42,21 @@ public static class Host {
 		try {
 			switch (words[0]) {
 			case "send":
-				foreach (Component component in Find(words[1]).components.ToList()) {
-					Call(component, words[2], words.Length > 3 ? words[3] : null);
+				if (Find(words[1]).components.ToList().Count(component => Call(component, words[2], words.Length > 3 ? words[3] : null)) == 0) {
+					Console.WriteLine("no method " + words[2] + " on " + words[1]);
 				}
 				break;
 			case "type":
 				Find(words[1]).GetComponent<Text>().text = line.Trim().Split(' ', 3).ElementAtOrDefault(2) ?? "";
 				break;
 			case "set":
+				bool found = false;
 				foreach ((Type type, object target) in Targets(words[1])) {
 					FieldInfo field = type.GetField(words[2], BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
 					field?.SetValue(target, Parse(words[3], field.FieldType));
+					found |= field != null;
 				}
+				if (!found) Console.WriteLine("no field " + words[2] + " on " + words[1]);
 				break;
 			case "frames":
 				for (int i = int.Parse(words[1]); i > 0; i--) Frame();
@@ -112,15 +115,16 @@ public static class Host {
 	}
 
 	/// <summary>Calls a method of the component, private ones too, as the engine and a button do; an exception is logged and the frame goes on.</summary>
-	static void Call (Component component, string name, string arg) {
+	static bool Call (Component component, string name, string arg) {
 		MethodInfo method = component.GetType().GetMethods(methods).FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1);
-		if (method == null) return;
+		if (method == null) return false;
 		ParameterInfo[] parameters = method.GetParameters();
 		try {
 			method.Invoke(component, parameters.Length == 0 ? null : new[] { arg == null ? parameters[0].DefaultValue : Parse(arg, parameters[0].ParameterType) });
 		} catch (TargetInvocationException e) {
 			Console.WriteLine("error: " + e.InnerException.GetType().Name + ": " + e.InnerException.Message + " in " + component.GetType().Name + "." + name);
 		}
+		return true;
 	}
 
 	static List<Component> Active () => GameObject.all.Where(go => go.activeInHierarchy).SelectMany(go => go.components)

@@ -96,6 +96,7 @@ public class GameTests {
 			+ "send UI ChangeControl;send UI ChangeControl;send UI ChangeControl;show UI;send UI ChangeVolume;show ChangeVolumeText;send UI Exit MainMenu");
 		Assert.Equal("True", play.Last("PauseWindow active"));
 		Assert.Equal(new List<string> { "0", "1" }, play.Shown("Time.timeScale"));
+		Assert.Equal("True", play.Last("Canvas_MINIMAP_by_ls active"));
 		Assert.Contains("minimap: players loaded", play.output);
 		Assert.Equal("0", play.Last("ControlMobileUI.curr_control"));
 		Assert.Contains("Text.text = Sound\n[off]", play.output.Replace("\r", ""));
