@@ -37,6 +37,7 @@ public class Play {
 		StringWriter output = new StringWriter { NewLine = "\n" };
 		Console.SetOut(output);
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+		Environment.SetEnvironmentVariable("WWW_SERVER", server);
 		Host.Load(scene);
 		return output;
 	}
