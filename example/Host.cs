@@ -152,8 +152,7 @@ public static class Host {
 	static T Add<T> (string name, GameObject parent = null) where T : Component, new() => Make(name, parent).AddComponent<T>();
 
 	static Button MakeButton (string name, GameObject parent = null) {
-		Add<Image>(name, parent);
-		return GameObject.all.Last().AddComponent<Button>();
+		return Add<Image>(name, parent).gameObject.AddComponent<Button>();
 	}
 
 	static Sprite[] Sprites (string name, int count) => Enumerable.Range(0, count).Select(i => new Sprite { name = name + i }).ToArray();
@@ -239,8 +238,9 @@ public static class Host {
 		GameObject body = Make("body", car);
 		body.AddComponent<Renderer>().material = new Material { name = "factory_paint" };
 		Add<MissionCar>("missions-objects", body).EndPointTransform = end_point.transform;
-		Add<Renderer>("Smoke", Make("Others", body)).enabled = false;
-		GameObject.all.Last().AddComponent<Smoke>();
+		Renderer smoke = Add<Renderer>("Smoke", Make("Others", body));
+		smoke.enabled = false;
+		smoke.gameObject.AddComponent<Smoke>();
 		GameObject wheels = Make("Wheels", car);
 		wheels.AddComponent<DirtOnWheel>().Dirt = Enumerable.Range(0, 4).Select(i => Make("Dirt" + i, wheels)).ToArray();
 		return car;

@@ -11,8 +11,9 @@ using System.Threading;
 
 public static class Server {
 	public static void Main (string[] args) {
-		Start(args.Length > 0 ? int.Parse(args[0]) : 8080);
-		Console.WriteLine("server stand-in on http://127.0.0.1:" + (args.Length > 0 ? args[0] : "8080"));
+		int port = args.Length > 0 ? int.Parse(args[0]) : 8080;
+		Start(port);
+		Console.WriteLine("server stand-in on http://127.0.0.1:" + port);
 		Thread.Sleep(Timeout.Infinite);
 	}
 
