@@ -75,17 +75,20 @@ public static class Host {
 		}
 	}
 
-	static GameObject Find (string path) => GameObject.all.FirstOrDefault(go => go.IsAt(path)) ?? throw new ArgumentException("no object " + path);
+	/// <summary>The object at PATH, inactive ones too, or null.</summary>
+	static GameObject Lookup (string path) => GameObject.all.FirstOrDefault(go => go.IsAt(path));
+
+	static GameObject Find (string path) => Lookup(path) ?? throw new ArgumentException("no object " + path);
 
 	/// <summary>The components of the object at PATH, or the static fields of the engine's class PATH (Time, Input, AudioListener).</summary>
 	static IEnumerable<(Type, object)> Targets (string path) {
-		GameObject go = GameObject.all.FirstOrDefault(o => o.IsAt(path));
+		GameObject go = Lookup(path);
 		if (go != null) return go.components.Select(c => (c.GetType(), (object)c));
 		return new[] { (typeof(Time).Assembly.GetType("UnityEngine." + path) ?? throw new ArgumentException("no object " + path), (object)null) };
 	}
 
 	static void Show (string path) {
-		GameObject go = GameObject.all.FirstOrDefault(o => o.IsAt(path));
+		GameObject go = Lookup(path);
 		if (go != null) Console.WriteLine(path + " active " + go.activeSelf);
 		foreach ((Type type, object target) in Targets(path)) {
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Static | (target == null ? 0 : BindingFlags.Instance))) {
