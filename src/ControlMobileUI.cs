@@ -84,7 +84,8 @@ public class ControlMobileUI : MonoBehaviour {
         // the last drive type listed.
         LoadWD("max");
         // Captures the base speed and force values of every car before any range change alters
-        // them. The "+" and "-" gear steps compute their deltas from these saved values.
+        // them, and starts each car in high range. The "+" and "-" gear steps compute their deltas
+        // from these saved values.
         SaveParams();
         for (var i = 0; i < Controls.Length; i++) {
             Controls[i].SetActive(false);
@@ -178,6 +179,7 @@ public class ControlMobileUI : MonoBehaviour {
             curr_control = 0;
         }
         Controls[curr_control].SetActive(true);
+        steerInputUI = false;
         MainScript.jsonSettings["settings"]["game"].SetField("control","" + curr_control);
         PlayerPrefs.SetString("Settings", MainScript.jsonSettings.Print(false));
         // Settings are re-parsed from PlayerPrefs so the in-memory JSON matches exactly what was
@@ -284,7 +286,7 @@ public class ControlMobileUI : MonoBehaviour {
             }
         } else {
             throttleInputUI = true;
-            if (ReverseInput) {
+            if (ReverseInput && throttleInput > 0) {
                 // Flips an already-built positive throttle when pressed in reverse. The
                 // FixedUpdate lerp then keeps it heading toward -1.
                 throttleInput *= -1;
@@ -380,10 +382,10 @@ public class ControlMobileUI : MonoBehaviour {
 		handbrakeInputUI = Handbrakebool;
 	}
 	public void Korobka (string action) {
-		// "+" and "-" both toggle the reduced range. The requested sign is replaced by the new
-		// state, so the button acts as a single toggle.
+		// "+" and "-" both toggle the current car's range. The requested sign is replaced by the
+		// new state, so the button acts as a single toggle.
 		if(action == "+" || action == "-") {
-			reduced_transmission = !reduced_transmission;
+			reduced_transmission = !PlusMinus[MainScript.curr_car_id];
 			if(reduced_transmission) {
 				action = "-";
 				GameObject.Find("PlusButton").GetComponent<Button>().image.sprite = L[1];
@@ -425,7 +427,7 @@ public class ControlMobileUI : MonoBehaviour {
 				ReverseInput = true;
 				neitral = false;
 				type_car = MainScript.curr_car.GetComponent<InfoCar>()._TypeCar;
-				if(ReverseInput) {
+				if(throttleInput > 0) {
 					throttleInput *= -1;
 				}
 				GameObject.Find ("DButton").GetComponent<Button>().image.sprite = D[0];
@@ -478,6 +480,7 @@ public class ControlMobileUI : MonoBehaviour {
 				max_drive_force[i] = main.Cars[i].GetComponent<EVP.VehicleController>().maxDriveForce;
 				drive_force_to_max_slip[i] = main.Cars[i].GetComponent<EVP.VehicleController>().driveForceToMaxSlip;
 			}
+			PlusMinus[i] = false;
 		}
 	}
 

@@ -44,7 +44,7 @@ public class DayBonus : MonoBehaviour {
 				DaysButton[i].transform.FindChild("content").GetComponent<Image>().color = new Color32(126, 126, 126, 255);
 			}
 			if((days - 2) >= 4) {
-				DaysButton[4].transform.FindChild("content").GetComponent<Image>().color = new Color32(126, 126, 126, 255);
+				DaysButton[4].transform.FindChild("content").GetComponent<Image>().color = new Color32(255, 255, 255, 255);
 			}
 		}
 		var award = 0;

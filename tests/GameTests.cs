@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 
 public class GameTests {
 	static float Number (string text) => float.Parse(text, CultureInfo.InvariantCulture);
@@ -71,6 +72,15 @@ public class GameTests {
 		Assert.Equal(new List<string> { "5", "15" }, play.Shown("VehicleController.maxSpeedReverse"));
 		Assert.Equal(new List<string> { "1500", "1000" }, play.Shown("VehicleController.maxDriveForce"));
 		Assert.Equal(new List<string> { "900", "600" }, play.Shown("VehicleController.driveForceToMaxSlip"));
+
+		Play.InProcess("Game");
+		Host.Exec("send UI Korobka +");
+		StringWriter reloaded = Play.InProcess("Game");
+		Host.Exec("send UI Korobka +");
+		Host.Exec("show Car1");
+		Host.Exec("send UI Korobka +");
+		Host.Exec("show Car1");
+		Assert.Matches("maxSpeedForward = 10\n(.|\n)*maxSpeedForward = 30\n", reloaded.ToString());
 	}
 
 	[Fact]
