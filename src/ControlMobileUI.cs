@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 using UnityEngine.UI;
 
 /// <summary>
@@ -51,7 +50,6 @@ public class ControlMobileUI : MonoBehaviour {
     public static int curr_control = 0;
     private bool mobile_control = false;
     private float time_beep = 0;
-    private static Dictionary<string, int> nt, nu, nv, nw;
     private int[] OptionsWD = new int[2];
     private int count_beep = 6;
 
@@ -490,8 +488,7 @@ public class ControlMobileUI : MonoBehaviour {
 			switch (action) {
 
 				case "WD":
-					string[] WD_Arr = new string[Settings.InfoCars("WD").Length];
-					WD_Arr = Settings.InfoCars("WD");
+					string[] WD_Arr = Settings.InfoCars("WD");
 					// Each call moves to the next WD entry unless par is "load". "max" then
 					// overrides this with the last entry, and going past the end wraps to 0.
 					if (par != "load") {

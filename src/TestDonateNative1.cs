@@ -17,7 +17,6 @@ public class TestDonateNative1 : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		SA_Singleton<AndroidInAppPurchaseManager>.instance.addProduct (TestDonateNative1.COINS_ITEM);
-		string[] s = new string[10];
 		SA_Singleton<AndroidInAppPurchaseManager>.instance.addProduct (TestDonateNative1.COINS_ITEM);
 		
 
@@ -76,7 +75,7 @@ public class TestDonateNative1 : MonoBehaviour {
 		if (sku != null) {
 			if (_SKUMap == null) {
                     // Maps each SKU to a switch index; a SKU not in the map is ignored.
-                    _SKUMap = new Dictionary<string, int>(2) { { COINS_ITEM, 0 }, { string.Empty, 1 } };
+                    _SKUMap = new Dictionary<string, int>(2) { { COINS_ITEM, 0 }, { BONUS_TRACK, 1 } };
 			}
 			int index;
 			if (_SKUMap.TryGetValue(sku, out index)) {
