@@ -64,11 +64,11 @@ public class BonusScript : MonoBehaviour {
 
 					if(jsonBonus["Bonus"]["money"] != null){
 
-						int money_bonus = int.Parse(jsonSettings["settings"]["save"]["money"].ToString().Replace("\"", string.Empty));
+						int balance = int.Parse(jsonSettings["settings"]["save"]["money"].ToString().Replace("\"", string.Empty));
 						int add_money = int.Parse(jsonBonus["Bonus"]["money"].ToString().Replace("\"", string.Empty));
 						// Example: a balance of 100 plus a bonus of 50 saves "150"; global_money
 						// is raised by the same 50.
-						int money_total = money_bonus + add_money;
+						int money_total = balance + add_money;
 						jsonSettings["settings"]["save"].SetField("money", "" + money_total);
 						int global_money = int.Parse(jsonSettings["settings"]["save"]["global_money"].ToString().Replace("\"", string.Empty));
 						global_money += add_money;

@@ -334,7 +334,7 @@ public class ControlMobileUI : MonoBehaviour {
 			brakeInputUI = true;
 			brakeInput = input;
 		}
-        GameObject.Find("MAIN/Other/Headlights").GetComponent<Headlights>().Bake(true);
+        GameObject.Find("MAIN/Other/Headlights").GetComponent<Headlights>().Brake(true);
 		Color color = TormozObj.GetComponent<Image>().color;
 		color.a = 1;
 		TormozObj.GetComponent<Image>().color = color;
@@ -344,7 +344,7 @@ public class ControlMobileUI : MonoBehaviour {
 			brakeInputUI = false;
 			brakeInput = 0;
 		}
-        GameObject.Find("MAIN/Other/Headlights").GetComponent<Headlights>().Bake(false);
+        GameObject.Find("MAIN/Other/Headlights").GetComponent<Headlights>().Brake(false);
 		Color color = TormozObj.GetComponent<Image>().color;
 		color.a = 0.25f;
 		TormozObj.GetComponent<Image>().color = color;
